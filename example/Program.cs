@@ -56,7 +56,6 @@ public class Scene
     public RainWorldGame game;
     public StoryGameSession session;
     public Region region;
-    public Player player;
     public CycleLabel cycleLabel;
     public TextPrompt prompt;
 
@@ -80,7 +79,7 @@ public class Scene
         string acronym = shelter.Substring(0, 2);
         region = new Region { name = acronym, subRegions = { Region.GetRegionFullName(acronym, name), subregion } };
         World world = new() { game = game, region = region };
-        player = new Player { abstractCreature = new AbstractCreature { world = world }, room = new Room { game = game, world = world, abstractRoom = new AbstractRoom { subregionName = subregion } } };
+        Player player = new() { abstractCreature = new AbstractCreature { world = world }, room = new Room { game = game, world = world, abstractRoom = new AbstractRoom { subregionName = subregion } } };
 
         HUD.HUD hud = new() { rainWorld = rainWorld, owner = player, foodMeter = new FoodMeter() };
         cycleLabel = new CycleLabel { owner = new Map { hud = hud } };
