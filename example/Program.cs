@@ -54,7 +54,6 @@ public class Scene
     public SlugcatStats.Name name;
     public SlugcatSelectMenu menu;
     public RainWorldGame game;
-    public StoryGameSession session;
     public Region region;
     public CycleLabel cycleLabel;
     public TextPrompt prompt;
@@ -72,8 +71,7 @@ public class Scene
         menu = new SlugcatSelectMenu { manager = rainWorld.processManager };
         menu.saveGameData[name] = new SlugcatSelectMenu.SaveGameData { shelterName = shelter, cycle = cycle };
 
-        session = new StoryGameSession { saveState = new SaveState { saveStateNumber = name, cycleNumber = cycle } };
-        game = new RainWorldGame { manager = rainWorld.processManager, session = session };
+        game = new RainWorldGame { manager = rainWorld.processManager, session = new StoryGameSession { saveState = new SaveState { saveStateNumber = name, cycleNumber = cycle } } };
         rainWorld.processManager.currentMainLoop = game;
         rainWorld.processManager.menuSetup.startGameCondition = ProcessManager.MenuSetup.StoryGameInitCondition.Load;
         string acronym = shelter.Substring(0, 2);

@@ -80,7 +80,7 @@ public class PluginTests
         Scene scene = Toaq("Red", 3);
         scene.cycleLabel.UpdateCycleText();
         Assert.Equal(("Cycle Ko-16", -1), (scene.cycleLabel.label.text, scene.cycleLabel.red));
-        scene.session.saveState.cycleNumber = 19;
+        scene.game.GetStorySession.saveState.cycleNumber = 19;
         scene.cycleLabel.UpdateCycleText();
         Assert.Equal(("Cycle Ko-0", 1), (scene.cycleLabel.label.text, scene.cycleLabel.red));
     }
