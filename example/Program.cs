@@ -74,7 +74,7 @@ public class Scene
         game = new RainWorldGame { manager = rainWorld.processManager, session = new StoryGameSession { saveState = new SaveState { saveStateNumber = name, cycleNumber = cycle } } };
         rainWorld.processManager.currentMainLoop = game;
         rainWorld.processManager.menuSetup.startGameCondition = ProcessManager.MenuSetup.StoryGameInitCondition.Load;
-        string acronym = shelter.Substring(0, 2);
+        string acronym = shelter[..Math.Min(2, shelter.Length)];
         region = new Region { name = acronym, subRegions = { Region.GetRegionFullName(acronym, name), subregion } };
         World world = new() { game = game, region = region };
         Player player = new() { abstractCreature = new AbstractCreature { world = world }, room = new Room { game = game, world = world, abstractRoom = new AbstractRoom { subregionName = subregion } } };

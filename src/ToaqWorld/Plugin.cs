@@ -36,7 +36,7 @@ public class ToaqWorld : BaseUnityPlugin
         orig(self, menu, owner, pageIndex, slugcatNumber);
         if (menu.CurrLang == ToaqID)
         {
-            string text = Region.GetRegionFullName(self.saveGameData.shelterName.Substring(0, 2), slugcatNumber);
+            string text = self.saveGameData.shelterName?.Length >= 2 ? Region.GetRegionFullName(self.saveGameData.shelterName.Substring(0, 2), slugcatNumber) : "";
             if (text.Length > 0)
             {
                 text = menu.Translate(text);

@@ -64,6 +64,10 @@ public class PluginTests
     public void ContinuePageOfUnknownRegionIsEmpty()
     {
         Assert.Equal("", new Scene("Toaq", "Survivor", 5, "XX_S01", "Drainage").ContinuePage().regionLabel.text);
+        Scene scene = new("Toaq", "Survivor", 5, "S", "Drainage");
+        Assert.Equal("", scene.ContinuePage().regionLabel.text);
+        scene.menu.saveGameData[scene.name].shelterName = null;
+        Assert.Equal("", scene.ContinuePage().regionLabel.text);
     }
 
     [Fact]
