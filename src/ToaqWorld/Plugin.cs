@@ -69,13 +69,13 @@ public class ToaqWorld : BaseUnityPlugin
         else
         {
             Player player = self.owner.hud.owner as Player;
-            int num = player.abstractCreature.world.game.GetStorySession.saveState.cycleNumber;
+            int cycle = player.abstractCreature.world.game.GetStorySession.saveState.cycleNumber;
             if ((player.abstractCreature.world.game.session as StoryGameSession).saveState.saveStateNumber == SlugcatStats.Name.Red)
             {
-                num = RedsIllness.RedsCycles(player.abstractCreature.world.game.GetStorySession.saveState.redExtraCycles) - num;
+                cycle = RedsIllness.RedsCycles(player.abstractCreature.world.game.GetStorySession.saveState.redExtraCycles) - cycle;
             }
 
-            if (num <= 0)
+            if (cycle <= 0)
             {
                 self.red = 1;
             }
@@ -84,7 +84,7 @@ public class ToaqWorld : BaseUnityPlugin
                 self.red = -1;
             }
 
-            self.label.text = self.owner.hud.rainWorld.inGameTranslator.Translate("Cycle") + " Ko-" + num;
+            self.label.text = self.owner.hud.rainWorld.inGameTranslator.Translate("Cycle") + " Ko-" + cycle;
         }
     }
 
@@ -97,62 +97,62 @@ public class ToaqWorld : BaseUnityPlugin
         else
         {
             Player player = self.textPrompt.hud.owner as Player;
-            int num = 0;
+            int subregion = 0;
             if (player.room != null && !player.room.world.singleRoomWorld && player.room.world.region != null)
             {
                 for (int i = 1; i < player.room.world.region.subRegions.Count; i++)
                 {
                     if (player.room.abstractRoom.subregionName == player.room.world.region.subRegions[i])
                     {
-                        num = i;
+                        subregion = i;
                         break;
                     }
                 }
             }
 
-            if (!self.DEVBOOL && num != 0 && player.room.game.manager.menuSetup.startGameCondition == ProcessManager.MenuSetup.StoryGameInitCondition.Dev)
+            if (!self.DEVBOOL && subregion != 0 && player.room.game.manager.menuSetup.startGameCondition == ProcessManager.MenuSetup.StoryGameInitCondition.Dev)
             {
-                self.lastShownRegion = num;
+                self.lastShownRegion = subregion;
                 self.DEVBOOL = true;
             }
 
-            if (num != self.lastShownRegion && player.room != null && num != 0 && self.lastRegion == num && self.textPrompt.show == 0f)
+            if (subregion != self.lastShownRegion && player.room != null && subregion != 0 && self.lastRegion == subregion && self.textPrompt.show == 0f)
             {
                 self.counter++;
                 if (self.counter > 80)
                 {
-                    if ((num > 1 || self.lastShownRegion == 0 || (player.room.world.region.name != "SS" && (!ModManager.MSC || player.room.world.region.name != "DM"))) && num < player.room.world.region.subRegions.Count)
+                    if ((subregion > 1 || self.lastShownRegion == 0 || (player.room.world.region.name != "SS" && (!ModManager.MSC || player.room.world.region.name != "DM"))) && subregion < player.room.world.region.subRegions.Count)
                     {
                         if (self.showCycleNumber && player.room.game.IsStorySession && player.room.game.manager.menuSetup.startGameCondition == ProcessManager.MenuSetup.StoryGameInitCondition.Load)
                         {
-                            int num2 = player.room.game.GetStorySession.saveState.cycleNumber;
+                            int cycle = player.room.game.GetStorySession.saveState.cycleNumber;
                             if ((player.room.game.session as StoryGameSession).saveState.saveStateNumber == SlugcatStats.Name.Red && !Custom.rainWorld.ExpeditionMode)
                             {
-                                num2 = RedsIllness.RedsCycles(player.room.game.GetStorySession.saveState.redExtraCycles) - num2;
+                                cycle = RedsIllness.RedsCycles(player.room.game.GetStorySession.saveState.redExtraCycles) - cycle;
                             }
 
-                            string text = player.room.world.region.subRegions[num];
-                            if (num < player.room.world.region.altSubRegions.Count && player.room.world.region.altSubRegions[num] != null)
+                            string subregionName = player.room.world.region.subRegions[subregion];
+                            if (subregion < player.room.world.region.altSubRegions.Count && player.room.world.region.altSubRegions[subregion] != null)
                             {
-                                text = player.room.world.region.altSubRegions[num];
+                                subregionName = player.room.world.region.altSubRegions[subregion];
                             }
 
-                            self.textPrompt.AddMessage(self.textPrompt.hud.rainWorld.inGameTranslator.Translate("Cycle") + " Ko-" + num2 + " ~ " + self.textPrompt.hud.rainWorld.inGameTranslator.Translate(text), 0, 160, hideHud: false, darken: true);
+                            self.textPrompt.AddMessage(self.textPrompt.hud.rainWorld.inGameTranslator.Translate("Cycle") + " Ko-" + cycle + " ~ " + self.textPrompt.hud.rainWorld.inGameTranslator.Translate(subregionName), 0, 160, hideHud: false, darken: true);
                         }
                         else
                         {
-                            string text2 = player.room.world.region.subRegions[num];
-                            if (num < player.room.world.region.altSubRegions.Count && player.room.world.region.altSubRegions[num] != null)
+                            string subregionName = player.room.world.region.subRegions[subregion];
+                            if (subregion < player.room.world.region.altSubRegions.Count && player.room.world.region.altSubRegions[subregion] != null)
                             {
-                                text2 = player.room.world.region.altSubRegions[num];
+                                subregionName = player.room.world.region.altSubRegions[subregion];
                             }
 
-                            self.textPrompt.AddMessage(self.textPrompt.hud.rainWorld.inGameTranslator.Translate(text2), 0, 160, hideHud: false, darken: true);
+                            self.textPrompt.AddMessage(self.textPrompt.hud.rainWorld.inGameTranslator.Translate(subregionName), 0, 160, hideHud: false, darken: true);
                         }
                     }
 
                     self.showCycleNumber = false;
-                    self.lastShownRegion = num;
+                    self.lastShownRegion = subregion;
                 }
             }
             else
@@ -160,7 +160,7 @@ public class ToaqWorld : BaseUnityPlugin
                 self.counter = 0;
             }
 
-            self.lastRegion = num;
+            self.lastRegion = subregion;
         }
     }
 
@@ -182,7 +182,7 @@ public class ToaqWorld : BaseUnityPlugin
             }
 
             self.lastFoodVisibleMode = self.foodVisibleMode;
-            bool flag = false;
+            bool foodVisible = false;
             for (int i = 0; i < self.symbols.Count; i++)
             {
                 self.symbols[i].Update();
@@ -213,16 +213,16 @@ public class ToaqWorld : BaseUnityPlugin
                     return;
                 }
 
-                bool flag2 = false;
+                bool anyKey = false;
                 for (int j = 0; j < self.hud.rainWorld.options.controls.Length; j++)
                 {
                     if (!self.hud.rainWorld.options.controls[j].gamePad && self.defaultMapControls[j])
                     {
-                        flag2 = flag2 || self.hud.rainWorld.options.controls[j].GetButton(11);
+                        anyKey = anyKey || self.hud.rainWorld.options.controls[j].GetButton(11);
                     }
                     else
                     {
-                        flag2 = (flag2 || self.hud.rainWorld.options.controls[j].GetButton(5) || RWInput.CheckPauseButton(0));
+                        anyKey = (anyKey || self.hud.rainWorld.options.controls[j].GetButton(5) || RWInput.CheckPauseButton(0));
                     }
                 }
 
@@ -232,12 +232,12 @@ public class ToaqWorld : BaseUnityPlugin
                 }
                 else
                 {
-                    if (flag2 && !self.lastAnyKey)
+                    if (anyKey && !self.lastAnyKey)
                     {
                         (self.hud.rainWorld.processManager.currentMainLoop as RainWorldGame).GoToDeathScreen();
                     }
 
-                    self.lastAnyKey = flag2;
+                    self.lastAnyKey = anyKey;
                 }
             }
             else if (self.cycleTick > -1)
@@ -252,9 +252,9 @@ public class ToaqWorld : BaseUnityPlugin
                     if (self.currentlyShowing == HUD.TextPrompt.InfoID.CyclesTickUp)
                     {
                         self.cycleTick++;
-                        int num = RedsIllness.RedsCycles(false) - (self.hud.owner as Player).room.game.GetStorySession.saveState.cycleNumber;
-                        num += (int)RWCustom.Custom.LerpMap(self.cycleTick, 60f, 120f, 0f, RedsIllness.RedsCycles(true) - RedsIllness.RedsCycles(false));
-                        self.label.text = self.hud.rainWorld.inGameTranslator.Translate("Cycle") + " " + num;
+                        int cycle = RedsIllness.RedsCycles(false) - (self.hud.owner as Player).room.game.GetStorySession.saveState.cycleNumber;
+                        cycle += (int)RWCustom.Custom.LerpMap(self.cycleTick, 60f, 120f, 0f, RedsIllness.RedsCycles(true) - RedsIllness.RedsCycles(false));
+                        self.label.text = self.hud.rainWorld.inGameTranslator.Translate("Cycle") + " " + cycle;
                         if (self.cycleTick > 180)
                         {
                             self.cycleTick = -1;
@@ -293,7 +293,7 @@ public class ToaqWorld : BaseUnityPlugin
                 {
                     if (!self.messages[0].hideHud && self.hud.foodMeter != null && self.hud.foodMeter.fade > 0f)
                     {
-                        flag = true;
+                        foodVisible = true;
                     }
 
                     if (self.messages[0].wait > 0)
@@ -394,7 +394,7 @@ public class ToaqWorld : BaseUnityPlugin
                 }
             }
 
-            self.foodVisibleMode = RWCustom.Custom.LerpAndTick(self.foodVisibleMode, flag ? 1f : 0f, 0.05f, 0.05f);
+            self.foodVisibleMode = RWCustom.Custom.LerpAndTick(self.foodVisibleMode, foodVisible ? 1f : 0f, 0.05f, 0.05f);
         }
     }
 }
