@@ -70,7 +70,7 @@ public class ToaqWorld : BaseUnityPlugin
         {
             Player player = self.owner.hud.owner as Player;
             int cycle = player.abstractCreature.world.game.GetStorySession.saveState.cycleNumber;
-            if ((player.abstractCreature.world.game.session as StoryGameSession).saveState.saveStateNumber == SlugcatStats.Name.Red)
+            if (player.abstractCreature.world.game.GetStorySession.saveState.saveStateNumber == SlugcatStats.Name.Red)
             {
                 cycle = RedsIllness.RedsCycles(player.abstractCreature.world.game.GetStorySession.saveState.redExtraCycles) - cycle;
             }
@@ -126,7 +126,7 @@ public class ToaqWorld : BaseUnityPlugin
                         if (self.showCycleNumber && player.room.game.IsStorySession && player.room.game.manager.menuSetup.startGameCondition == ProcessManager.MenuSetup.StoryGameInitCondition.Load)
                         {
                             int cycle = player.room.game.GetStorySession.saveState.cycleNumber;
-                            if ((player.room.game.session as StoryGameSession).saveState.saveStateNumber == SlugcatStats.Name.Red && !Custom.rainWorld.ExpeditionMode)
+                            if (player.room.game.GetStorySession.saveState.saveStateNumber == SlugcatStats.Name.Red && !Custom.rainWorld.ExpeditionMode)
                             {
                                 cycle = RedsIllness.RedsCycles(player.room.game.GetStorySession.saveState.redExtraCycles) - cycle;
                             }
